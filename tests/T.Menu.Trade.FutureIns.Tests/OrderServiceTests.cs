@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using AMF.Service.DE;
+using AMF.Service.EQ;
+using T.EquityCommon.Entity;
+using T.Menu.Trade.FutureIns.Model;
+using T.Menu.Trade.FutureIns.Service;
+using Xunit;
+
+namespace T.Menu.Trade.FutureIns.Tests
+{
+    public class OrderServiceTests
+    {
+        private static DeEntrustOrderModel futuresOrder(int insId, double amount)
+        {
+            return new DeEntrustOrderModel
+            {
+                ReportCode = "IF2601", MarketNo = 7, EntrustDirection = 32, FundId = 11, CombiId = 21, AssetId = 31,
+                PriceType = "0", EntrustPrice = 3800.2, EntrustAmount = amount, InsId = insId, InsModifyIndex = 1, InsStockID = 1
+            };
+        }
+
+        [Fact]
+        public void FuturesOrdersReachTheServerAndTheScreenIsToldOfTheOutcome()
+        {
+            TestHost host = new TestHost();
+            RecordingViewModel viewModel = new RecordingViewModel();
+            List<DeEntrustOrderModel> orders = new List<DeEntrustOrderModel> { futuresOrder(501, 2), futuresOrder(502, 3) };
+
+            DerivativeService.GetInstance().Order(null, new CallServiceParamCustom(orders, '1', viewModel));
+
+            List<ys_sfutures_entrust_in> received = host.ServerDE.LS_衍生品_期货交易_普通委托批量下达.Requests;
+            Assert.Equal(2, received.Count);
+            Assert.All(received, x => Assert.Equal('0', x.EntrustPriceType));
+            Assert.All(received, x => Assert.Equal('1', x.EntrustLaunchType));
+            Assert.Equal(new[] { 501, 502 }, received.ConvertAll(x => x.InsId));
+            Assert.Equal(3, received[1].EntrustAmount);
+            Assert.True(viewModel.Finished[0].Item1);
+            Assert.Same(orders, viewModel.Finished[0].Item2);
+            Assert.Equal("disable_EntrustButton", viewModel.Finished[1].Item2);
+        }
+
+        [Fact]
+        public void StockOptionOrdersReachTheServerAndTheScreenIsToldOfTheOutcome()
+        {
+            TestHost host = new TestHost();
+            RecordingViewModel viewModel = new RecordingViewModel();
+            OpEntrustOrderModel order = new OpEntrustOrderModel
+            {
+                ReportCode = "10004001", MarketNo = 1, EntrustDirection = 32, FundId = 11, CombiId = 21, AssetId = 31,
+                PriceType = "0", EntrustPrice = 0.1234, EntrustAmount = 5, EntrustLaunchType = '1', InsId = 601, InsModifyIndex = 1, InsStockID = 1
+            };
+            List<OpEntrustOrderModel> orders = new List<OpEntrustOrderModel> { order };
+
+            OpService.GetInstance().Order(null, new CallServiceParamCustom(orders, '1', viewModel));
+
+            qy_sstockfund_entdirect_in received = Assert.Single(host.ServerEQ.LS_权益_个股期权业务_委托下达.Requests);
+            Assert.Equal('0', received.EntrustPriceType);
+            Assert.Equal('1', received.EntrustLaunchType);
+            Assert.Equal(5, received.EntrustAmount);
+            Assert.True(viewModel.Finished[0].Item1);
+            Assert.Same(orders, viewModel.Finished[0].Item2);
+        }
+    }
+}
