@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using AMF.Service.DE;
 using AMF.Service.EQ;
@@ -59,6 +60,68 @@ namespace T.Menu.Trade.FutureIns.Tests
             Assert.Equal(5, received.EntrustAmount);
             Assert.True(viewModel.Finished[0].Item1);
             Assert.Same(orders, viewModel.Finished[0].Item2);
+        }
+    
+
+        [Fact]
+        public void TheRiskWarningIsAskedOnceAndARefusedRowFailsTheBatch()
+        {
+            TestHost host = new TestHost();
+            RecordingViewModel viewModel = new RecordingViewModel();
+            List<DeEntrustOrderModel> orders = new List<DeEntrustOrderModel> { futuresOrder(501, 2), futuresOrder(502, 0) };
+            CallServiceParamCustom param = new CallServiceParamCustom(orders, '1', viewModel);
+
+            DerivativeService.GetInstance().Order(null, param);
+            Assert.Equal('0', param.Flag);
+            DerivativeService.GetInstance().Order(null, param);
+            Assert.Equal('\0', param.Flag);
+
+            Assert.Equal(4, host.ServerDE.LS_衍生品_期货交易_普通委托批量下达.Requests.Count);
+            Assert.False(viewModel.Finished[0].Item1);
+            Assert.Same(orders, viewModel.Finished[0].Item2);
+            Assert.Equal(Tuple.Create(false, (object)"disable_EntrustButton"), viewModel.Finished[1]);
+        }
+
+        [Fact]
+        public void ArgsThatAreNotFuturesOrdersEndInFailHandleAndReleaseTheButton()
+        {
+            TestHost host = new TestHost();
+            RecordingViewModel viewModel = new RecordingViewModel();
+
+            DerivativeService.GetInstance().Order(null, new CallServiceParamCustom(new List<OpEntrustOrderModel>(), '1', viewModel));
+
+            Assert.Equal(Tuple.Create(false, (object)"disable_EntrustButton"), Assert.Single(viewModel.Finished));
+            Assert.Single(viewModel.Failures);
+            Assert.Empty(host.ServerDE.LS_衍生品_期货交易_普通委托批量下达.Requests);
+        }
+
+        [Fact]
+        public void OptionOrdersOutsideStockOptionBusinessSendNothingAndOnlyReleaseTheButton()
+        {
+            TestHost host = new TestHost();
+            RecordingViewModel viewModel = new RecordingViewModel();
+            List<OpEntrustOrderModel> orders = new List<OpEntrustOrderModel> { new OpEntrustOrderModel { MarketNo = 7, EntrustDirection = 32, EntrustAmount = 1 } };
+
+            OpService.GetInstance().Order(null, new CallServiceParamCustom(orders, '1', viewModel));
+
+            Assert.Empty(host.ServerEQ.LS_权益_个股期权业务_委托下达.Requests);
+            Assert.Equal(Tuple.Create(false, (object)"disable_EntrustButton"), Assert.Single(viewModel.Finished));
+        }
+
+        [Fact]
+        public void OptionOrdersSendTheEnteredPriceTypeOnlyForBuySellOpenClose()
+        {
+            TestHost host = new TestHost();
+            List<OpEntrustOrderModel> orders = new List<OpEntrustOrderModel>
+            {
+                new OpEntrustOrderModel { MarketNo = 1, EntrustDirection = 33, PriceType = "a" },
+                new OpEntrustOrderModel { MarketNo = 1, EntrustDirection = 28, PriceType = "a" },
+                new OpEntrustOrderModel { MarketNo = 1, EntrustDirection = 63, PriceType = "a" }
+            };
+
+            OpService.GetInstance().OrderOp(orders, '0');
+
+            Assert.Equal(new[] { 'a', '0', '0' }, host.ServerEQ.LS_权益_个股期权业务_委托下达.Requests.ConvertAll(x => x.EntrustPriceType));
         }
     }
 }
