@@ -31,7 +31,7 @@ namespace T.Menu.Trade.FutureIns.Model
         public AMF.Cache.Basic.Ijc_fundCache FundIdCheckedItem
         {
             get { return GetValue(() => FundIdCheckedItem); }
-            set { SetValue(() => FundIdCheckedItem, value); }
+            set { updateFundIdCheckedItem(value); SetValue(() => FundIdCheckedItem, value); }
         }
 
         /// <summary>
@@ -221,9 +221,8 @@ namespace T.Menu.Trade.FutureIns.Model
         public EntrustDirectionModel EntrustDirectionCheckItem
         {
             get { return GetValue(() => EntrustDirectionCheckItem); }
-            // This setter stores only the item. EntrustDirection and InEntrustDirection are set
-            // through EntrustDirectionValue.
-            set { SetValue(() => EntrustDirectionCheckItem, value); }
+            // EntrustDirection and InEntrustDirection follow the chosen item before it is stored.
+            set { updateEntrustDirectionCheckItem(value); SetValue(() => EntrustDirectionCheckItem, value); }
         }
 
 
@@ -714,8 +713,7 @@ namespace T.Menu.Trade.FutureIns.Model
 
 
         /// <summary>
-        /// Maps the selected fund to FundId, and null maps to 0. The FundIdCheckedItem setter does
-        /// not call this helper.
+        /// Maps the selected fund to FundId, and null maps to 0.
         /// </summary>
         private void updateFundIdCheckedItem(AMF.Cache.Basic.Ijc_fundCache value)
         {

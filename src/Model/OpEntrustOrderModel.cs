@@ -34,7 +34,7 @@ namespace T.Menu.Trade.FutureIns.Model
         public Ijc_fundCache FundIdCheckedItem
         {
             get { return this.GetValue(() => FundIdCheckedItem); }
-            set { this.SetValue(() => FundIdCheckedItem, value); }
+            set { updateFundIdCheckedItem(value); this.SetValue(() => FundIdCheckedItem, value); }
         }
 
         public string FundIdValue
