@@ -54,6 +54,7 @@ namespace T.Menu.Trade.FutureIns.View
             // Reset runs before SetValue so fields left from the previous instruction do not
             // survive into the new one.
             this.ViewModel.Reset();
+            this.ViewModel.ViewType = tempSendInsEntity.ViewType;
             this.ViewModel.SetValue(tempSendInsEntity.InsModelList[0], tempSendInsEntity.IsDoubleClick);
         }
 

@@ -42,6 +42,7 @@ namespace T.Menu.Trade.FutureIns.View
         public void RefreshMsg(SendFutureInsEntity tempSendInsEntity)
         {
             ViewModel.Reset();
+            ViewModel.ViewType = tempSendInsEntity.ViewType;
             ViewModel.SetValue(tempSendInsEntity.InsModelList[0], tempSendInsEntity.IsDoubleClick);
 
         }

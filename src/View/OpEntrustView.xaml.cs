@@ -34,6 +34,7 @@ namespace T.Menu.Trade.FutureIns.View
             // Reset runs before Init so that no values from the previous order carry over. Only
             // the first entry of InsModelList is used, so the list must hold at least one item.
             ViewModel.Reset();
+            ViewModel.ViewType = tempSendInsEntity.ViewType;
             ViewModel.Init(tempSendInsEntity.InsModelList[0], tempSendInsEntity.IsDoubleClick);
         }
 

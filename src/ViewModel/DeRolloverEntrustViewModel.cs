@@ -136,6 +136,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             }
             else if (e.PropertyName == "EntrustPrice")
             {
+                setPriceMax();
             }
             else if (e.PropertyName == "EntrustAmount")
             {

@@ -35,6 +35,8 @@ namespace AMF.QuotationService
         public double PreClosePrice { get; set; }
         public double LastPrice { get; set; }
         public double PreSettlePrice { get; set; }
+        /// <summary>最新成交量，行情面板点击数量时取用</summary>
+        public double Volume { get; set; }
     }
 
     /// <summary>
