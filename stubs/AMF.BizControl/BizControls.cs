@@ -161,6 +161,10 @@ namespace AMF.BizControl
             busy = true;
             try
             {
+                if (ItemsSource == null && Cache != null)
+                {
+                    ItemsSource = LoadRows().ToList();
+                }
                 IEnumerable<ComboRow> rows = ItemsSource as IEnumerable<ComboRow> ?? new List<ComboRow>();
                 base.SelectedItem = rows.FirstOrDefault(x => x.Key == key);
                 Picked(base.SelectedItem as ComboRow);
