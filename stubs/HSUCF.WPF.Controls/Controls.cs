@@ -123,7 +123,11 @@ namespace HSUCF.WPF.Controls
             panel.AppendChild(label);
             panel.AppendChild(box);
             panel.AppendChild(unit);
-            Template = new ControlTemplate(typeof(HsNumericUpDown)) { VisualTree = panel };
+            FrameworkElementFactory border = new FrameworkElementFactory(typeof(Border));
+            border.SetBinding(Border.BorderBrushProperty, new Binding("BorderBrush") { RelativeSource = RelativeSource.TemplatedParent });
+            border.SetBinding(Border.BorderThicknessProperty, new Binding("BorderThickness") { RelativeSource = RelativeSource.TemplatedParent });
+            border.AppendChild(panel);
+            Template = new ControlTemplate(typeof(HsNumericUpDown)) { VisualTree = border };
         }
 
         public ValidationRuleCollection ValidationRules
