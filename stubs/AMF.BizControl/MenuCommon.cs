@@ -27,13 +27,12 @@ namespace O.Menu.MenuCommon
         {
             string name = nameOf(property);
             object old;
-            if (values.TryGetValue(name, out old) ? Equals(old, value) : Equals(default(T), value))
-            {
-                values[name] = value;
-                return;
-            }
+            bool changed = values.TryGetValue(name, out old) ? !Equals(old, value) : !Equals(default(T), value);
             values[name] = value;
-            raise(name);
+            if (changed)
+            {
+                raise(name);
+            }
         }
 
         protected void OnPropertyChanged<T>(Expression<Func<T>> property)

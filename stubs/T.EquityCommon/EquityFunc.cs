@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using AMF.Cache.Basic;
 using AMF.GlobalContext;
 using T.EquityCommon.Entity;
@@ -23,11 +24,7 @@ namespace T.EquityCommon
 
         public static string GetBindSeat(int fundId, int combiId, int marketNo, int tradePlatformId, string stockholderId, string seat)
         {
-            foreach (ComboxItem item in GetTradeSeatCollection(tradePlatformId, fundId, combiId, marketNo))
-            {
-                return item.DisplayCode;
-            }
-            return "";
+            return GetTradeSeatCollection(tradePlatformId, fundId, combiId, marketNo).First().DisplayCode;
         }
 
         public static ObservableCollection<ComboxItem> LoadStockHolder(int fundId, int combiId, int marketNo, ref int selectedIndex)
