@@ -102,7 +102,7 @@ namespace FutureInsHost
 
             cache.Stocks.Rows.Add(new jc_stockRow { ReportCode = "510050", MarketNo = 1, StockName = "50ETF", StockType = 55, InterCode = 1001 });
             cache.Stocks.Rows.Add(new jc_stockRow { ReportCode = "10004001", MarketNo = 1, StockName = "50ETF购1月3000", StockType = 60, InterCode = 2001 });
-            cache.OptionInfos.Rows.Add(new qy_optioninfoRow { ReportCode = "10004001", MarketNo = 1, UnderlyingInterCode = 1001, ContractUnit = 10000, StockType = 60 });
+            cache.OptionInfos.Rows.Add(new qy_optioninfoRow { ReportCode = "10004001", MarketNo = 1, InterCode = 2001, UnderlyingInterCode = 1001, ContractUnit = 10000, StockType = 60 });
             cache.InsStocks.Rows.Add(new qy_InsStockRow { InsId = 3, InsModifyIndex = 1, InsStockId = 1, SourceSysNo = "0", ReportCode = "10004001", MarketNo = 1, FundId = 1, CombiId = 1, EntrustDirection = 32 });
 
             string[][] directions = { new[] { "28", "认购行权" }, new[] { "29", "认沽行权" }, new[] { "32", "买入开仓" }, new[] { "33", "卖出平仓" },

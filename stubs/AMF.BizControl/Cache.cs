@@ -492,7 +492,7 @@ namespace AMF.Cache.EquityCache
 
     public interface Iqy_optioninfoCacheTable
     {
-        List<Iqy_optioninfoCache> Get1(int underlyingInterCode, bool refresh = false);
+        List<Iqy_optioninfoCache> Get1(int interCode, bool refresh = false);
         Iqy_optioninfoCache GetPK(int marketNo, string reportCode, bool refresh = false);
     }
 
@@ -520,6 +520,7 @@ namespace AMF.Cache.EquityCache
     {
         public int MarketNo { get; set; }
         public string ReportCode { get; set; }
+        public int InterCode { get; set; }
         public int UnderlyingInterCode { get; set; }
         public double ContractUnit { get; set; }
         public int StockType { get; set; }
@@ -540,9 +541,12 @@ namespace AMF.Cache.EquityCache
 
     public class qy_optioninfoTable : MemoryTable<qy_optioninfoRow>, Iqy_optioninfoCacheTable
     {
-        public List<Iqy_optioninfoCache> Get1(int underlyingInterCode, bool refresh = false)
+        /// <summary>
+        /// The option rows of the contract itself or of its underlying
+        /// </summary>
+        public List<Iqy_optioninfoCache> Get1(int interCode, bool refresh = false)
         {
-            return Rows.Where(x => x.UnderlyingInterCode == underlyingInterCode).Cast<Iqy_optioninfoCache>().ToList();
+            return Rows.Where(x => x.InterCode == interCode || x.UnderlyingInterCode == interCode).Cast<Iqy_optioninfoCache>().ToList();
         }
 
         public Iqy_optioninfoCache GetPK(int marketNo, string reportCode, bool refresh = false)

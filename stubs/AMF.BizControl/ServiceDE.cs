@@ -146,7 +146,7 @@ namespace AMF.Service.DE
                 foreach (ys_sfutures_entrust_in row in input.YsSfuturesEntrustIn)
                 {
                     Requests.Add(row);
-                    string refusal = TradeServer.Refuse(row.EntrustAmount, row.EntrustPriceType, row.EntrustPrice);
+                    string refusal = TradeServer.Refuse(row.EntrustAmount, row.EntrustDirection, row.EntrustPriceType, row.EntrustPrice);
                     output.YsSfuturesEntrustOut.Add(new ys_sfutures_entrust_out
                     {
                         InsId = row.InsId,

@@ -146,7 +146,7 @@ namespace AMF.Service.EQ
                 foreach (qy_sstockfund_entdirect_in row in input.QySstockfundEntdirectIn)
                 {
                     Requests.Add(row);
-                    string refusal = TradeServer.Refuse(row.EntrustAmount, row.EntrustPriceType, row.EntrustPrice);
+                    string refusal = TradeServer.Refuse(row.EntrustAmount, row.EntrustDirection, row.EntrustPriceType, row.EntrustPrice);
                     output.QySstockfundEntdirectOut.Add(new qy_sstockfund_entdirect_out
                     {
                         InsId = row.InsId,

@@ -23,15 +23,16 @@ namespace AMF.Service
 
         /// <summary>
         /// Returns why the server refuses the row, or null when it takes it: the amount must be
-        /// above 0, and a limit order (price type '0') needs a price above 0.
+        /// above 0, and an open or close row (directions 32–35) at a limit price (price type '0')
+        /// needs a price above 0; exercise and covered lock/unlock rows carry no price.
         /// </summary>
-        internal static string Refuse(double entrustAmount, char entrustPriceType, double entrustPrice)
+        internal static string Refuse(double entrustAmount, int entrustDirection, char entrustPriceType, double entrustPrice)
         {
             if (entrustAmount <= 0)
             {
                 return "委托数量必须大于0";
             }
-            if (entrustPriceType == '0' && entrustPrice <= 0)
+            if (entrustDirection >= 32 && entrustDirection <= 35 && entrustPriceType == '0' && entrustPrice <= 0)
             {
                 return "限价委托价格必须大于0";
             }

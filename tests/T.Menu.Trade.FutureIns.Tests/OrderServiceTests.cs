@@ -50,14 +50,17 @@ namespace T.Menu.Trade.FutureIns.Tests
                 ReportCode = "10004001", MarketNo = 1, EntrustDirection = 32, FundId = 11, CombiId = 21, AssetId = 31,
                 PriceType = "0", EntrustPrice = 0.1234, EntrustAmount = 5, EntrustLaunchType = '1', InsId = 601, InsModifyIndex = 1, InsStockID = 1
             };
-            List<OpEntrustOrderModel> orders = new List<OpEntrustOrderModel> { order };
+            // A covered lock carries no price; it goes through beside the priced row.
+            OpEntrustOrderModel coveredLock = new OpEntrustOrderModel { ReportCode = "510050", MarketNo = 1, EntrustDirection = 63, EntrustAmount = 10, InsId = 602 };
+            List<OpEntrustOrderModel> orders = new List<OpEntrustOrderModel> { order, coveredLock };
 
             OpService.GetInstance().Order(null, new CallServiceParamCustom(orders, '1', viewModel));
 
-            qy_sstockfund_entdirect_in received = Assert.Single(host.ServerEQ.LS_权益_个股期权业务_委托下达.Requests);
-            Assert.Equal('0', received.EntrustPriceType);
-            Assert.Equal('1', received.EntrustLaunchType);
-            Assert.Equal(5, received.EntrustAmount);
+            List<qy_sstockfund_entdirect_in> received = host.ServerEQ.LS_权益_个股期权业务_委托下达.Requests;
+            Assert.Equal(2, received.Count);
+            Assert.Equal('0', received[0].EntrustPriceType);
+            Assert.Equal('1', received[0].EntrustLaunchType);
+            Assert.Equal(5, received[0].EntrustAmount);
             Assert.True(viewModel.Finished[0].Item1);
             Assert.Same(orders, viewModel.Finished[0].Item2);
         }
