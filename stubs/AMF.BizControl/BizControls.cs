@@ -134,10 +134,29 @@ namespace AMF.BizControl
             return string.IsNullOrEmpty(Includes) || Includes.Split(',').Contains(key);
         }
 
+        /// <summary>
+        /// Swaps the list and selects the bound key's row again without writing back; only when
+        /// that key is no longer listed is the empty selection written back.
+        /// </summary>
         public void Reload()
         {
-            ItemsSource = Cache == null ? new List<ComboRow>() : LoadRows().ToList();
-            Select(CurrentKey());
+            string key = CurrentKey();
+            List<ComboRow> rows = Cache == null ? new List<ComboRow>() : LoadRows().ToList();
+            bool wasBusy = busy;
+            busy = true;
+            try
+            {
+                ItemsSource = rows;
+                base.SelectedItem = rows.FirstOrDefault(x => x.Key == key);
+            }
+            finally
+            {
+                busy = wasBusy;
+            }
+            if (base.SelectedItem == null)
+            {
+                Select(key);
+            }
         }
 
         protected abstract IEnumerable<ComboRow> LoadRows();

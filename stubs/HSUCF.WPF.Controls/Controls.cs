@@ -13,7 +13,7 @@ namespace HSUCF.WPF.Controls
     }
 
     /// <summary>
-    /// 验证范围：挂在界面根容器上，IsStartValidation 为真时，ControlName 每次变化都验证其所列控件，并回写 HasErrors
+    /// 验证范围：挂在界面根容器上，IsStartValidation 为真时，ControlName 每次变化都按序验证其所列控件，遇到第一个未通过的即停，并回写 HasErrors
     /// </summary>
     public static class ValidationScope
     {
@@ -51,6 +51,7 @@ namespace HSUCF.WPF.Controls
                 if (target != null && !Validate(target))
                 {
                     hasErrors = true;
+                    break;
                 }
             }
             SetHasErrors(root, hasErrors);
