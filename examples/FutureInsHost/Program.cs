@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using AMF.Cache;
@@ -25,6 +26,8 @@ namespace FutureInsHost
         [STAThread]
         public static void Main()
         {
+            // The stand-ins write results, risk rules and tips to Trace; they print on this console.
+            Trace.Listeners.Add(new ConsoleTraceListener());
             register();
 
             DeEntrustView futures = new DeEntrustView(1);
@@ -41,7 +44,7 @@ namespace FutureInsHost
                 futures.RefreshMsg(instruction(new FutureInsModel
                 {
                     ParentId = "0|1", InsId = 1, InsModifyIndex = 1, InsStockId = 1, ReportCode = "IF2601", MarketNo = 7,
-                    FundId = 1, CombiId = 1, AssetId = 1, EntrustDirection = 32, InvestType = 'a', InsPriceType = '1', InsPrice = 3800, UnEntrustAmount = 2
+                    FundId = 1, CombiId = 1, AssetId = 1, EntrustDirection = 32, InvestType = 'a', InsPriceType = '1', InsPrice = 3810, UnEntrustAmount = 2
                 }));
                 rollover.RefreshMsg(instruction(new FutureInsModel
                 {
@@ -89,6 +92,7 @@ namespace FutureInsHost
             cache.Assets.Rows.Add(new jc_assetRow { AssetId = 1, AssetCode = "A001", AssetName = "示例单元" });
             cache.Operators.Rows.Add(new jc_operatorRow { OperatorNo = 1001, FreeEntrustFlag = '1' });
             cache.SysParams.Rows.Add(new jc_sysparamvalueRow { ParamNo = 100013, ParamValue = "1" });
+            cache.SysParams.Rows.Add(new jc_sysparamvalueRow { ParamNo = 100034, ParamValue = "1" });
 
             cache.Stocks.Rows.Add(new jc_stockRow { ReportCode = "IF2601", MarketNo = 7, StockName = "沪深300指数2601", StockType = 23, InterCode = 7001 });
             cache.Stocks.Rows.Add(new jc_stockRow { ReportCode = "IF2602", MarketNo = 7, StockName = "沪深300指数2602", StockType = 23, InterCode = 7002 });
