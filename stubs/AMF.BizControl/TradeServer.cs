@@ -32,7 +32,7 @@ namespace AMF.Service
             {
                 return "委托数量必须大于0";
             }
-            if (entrustDirection >= 32 && entrustDirection <= 35 && entrustPriceType == '0' && entrustPrice <= 0)
+            if (O.Menu.MenuCommon.CommonFunc.CheckEdIsBuySaleOpenClose(entrustDirection) && entrustPriceType == '0' && entrustPrice <= 0)
             {
                 return "限价委托价格必须大于0";
             }
