@@ -785,6 +785,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             DeEntrustOrderModel.InsModifyIndex = 0;
             DeEntrustOrderModel.InsStockID = 0;
             DeEntrustOrderModel.InsPriceType = '\0';
+            DeEntrustOrderModel.InsPrice = 0;
             setEntrustPrice(true);
             tempInsModel = new FutureInsModel();
             SubscribeItem subscribeItem = new SubscribeItem();

@@ -117,7 +117,7 @@ namespace HSUCF.WPF.Controls
             label.SetBinding(TextBlock.TextProperty, new Binding("LabelContent") { RelativeSource = RelativeSource.TemplatedParent });
             FrameworkElementFactory box = new FrameworkElementFactory(typeof(TextBox));
             box.SetValue(FrameworkElement.WidthProperty, 100d);
-            box.SetBinding(TextBox.TextProperty, new Binding("Value") { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
+            box.SetBinding(TextBox.TextProperty, new Binding("Value") { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay, Converter = new NumericTextConverter() });
             FrameworkElementFactory unit = new FrameworkElementFactory(typeof(TextBlock));
             unit.SetBinding(TextBlock.TextProperty, new Binding("LabelUnit") { RelativeSource = RelativeSource.TemplatedParent });
             unit.SetBinding(FrameworkElement.WidthProperty, new Binding("LabelUnitContainerWidth") { RelativeSource = RelativeSource.TemplatedParent });
@@ -182,6 +182,26 @@ namespace HSUCF.WPF.Controls
         public void StartValidation()
         {
             ValidationScope.Validate(this);
+        }
+    }
+
+    /// <summary>
+    /// 数值框文本转换：空白为 0，其余按数字读取，读不出即为转换错误（保留原值）
+    /// </summary>
+    public class NumericTextConverter : IValueConverter
+    {
+        public object Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
+        {
+            return System.Convert.ToString(value, culture);
+        }
+
+        public object ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)
+        {
+            string text = value as string;
+            if (string.IsNullOrWhiteSpace(text))
+                return 0d;
+            double result;
+            return double.TryParse(text, NumberStyles.Float, culture, out result) ? (object)result : DependencyProperty.UnsetValue;
         }
     }
 
