@@ -40,8 +40,8 @@ namespace T.Menu.Trade.FutureIns.Model
         public string FundIdValue
         {
             get { return GetValue(() => FundIdValue); }
-            // The fund text is converted to FundId before it is stored, so a failed conversion
-            // leaves FundIdValue unchanged.
+            // The fund text is converted to FundId before it is stored; text that is no number
+            // gives FundId 0.
             set { updateFundIdValue(value); SetValue(() => FundIdValue, value); }
         }
 
@@ -728,15 +728,16 @@ namespace T.Menu.Trade.FutureIns.Model
         }
 
         /// <summary>
-        /// Null, empty or whitespace text clears FundId to 0. Any other text must parse as an
-        /// Int32, otherwise Convert.ToInt32 throws and the new text is not stored.
+        /// Null, empty or whitespace text, and text that is not an Int32, such as a partial search,
+        /// clear FundId to 0.
         /// </summary>
         private void updateFundIdValue(string value)
         {
-            if (string.IsNullOrWhiteSpace(value))
+            int fundId;
+            if (string.IsNullOrWhiteSpace(value) || !int.TryParse(value, out fundId))
                 FundId = 0;
             else
-                FundId = Convert.ToInt32(value);
+                FundId = fundId;
         }
 
         /// <summary>

@@ -816,15 +816,15 @@ namespace T.Menu.Trade.FutureIns.Model
 
         /// <summary>
         /// Blank or whitespace text sets FundId to 0 without clearing the portfolios. Text that is
-        /// not a valid Int32 makes Convert.ToInt32 throw a FormatException or an OverflowException,
-        /// and FundIdValue is then left unchanged.
+        /// not a valid Int32, such as a partial search, counts as fund 0.
         /// </summary>
         private void updateFundIdValue(string value)
         {
             if (string.IsNullOrWhiteSpace(value)) this.FundId = 0;
             else
             {
-                int fundid = Convert.ToInt32(value);
+                int fundid;
+                int.TryParse(value, out fundid);
                 if (this.FundId != fundid)
                 {
                     // The portfolios are cleared before FundId changes, so CombiId, AssetId,

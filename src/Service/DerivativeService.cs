@@ -35,8 +35,8 @@ namespace T.Menu.Trade.FutureIns.Service
                 {
                     instance = new DerivativeService();
                 }
+                return instance;
             }
-            return instance;
         }
 
         /// <summary>

@@ -29,8 +29,8 @@ namespace T.Menu.Trade.FutureIns.Service
                 {
                     instance = new OpService();
                 }
+                return instance;
             }
-            return instance;
         }
 
         public static void ResetInstance()

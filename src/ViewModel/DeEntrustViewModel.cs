@@ -227,8 +227,8 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             if (!(DeEntrustOrderModel.SelectedStockCache != null && DeEntrustOrderModel.SelectedStockCache.StockType != 28) ||
                 DeEntrustOrderModel.SelectedStockCache.StockType == 23)
             {
-                // The list "a,b,c" is offered for StockType 23 or when no contract is selected.
-                // Any other contract gets "a,b".
+                // The list "a,b,c" is offered for StockType 23 and 28 or when no contract is
+                // selected. Any other contract gets "a,b".
                 View.cboInvestType.Includes = "a,b,c";
             }
             else
@@ -516,7 +516,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             }
             View.nudEntrustPrice.StringFormat = "N" + dNum.ToString();
             View.nudEntrustPrice.DecimalCount = dNum;
-            View.nudEntrustPrice.LabelUnit = "元";
+            View.nudEntrustPrice.LabelUnit = DeEntrustOrderModel.SelectedStockCache != null && DeEntrustOrderModel.SelectedStockCache.StockType == 23 ? "点" : "元";
             View.nudEntrustPrice.LabelUnitContainerWidth = View.nudEntrustPrice.LabelUnit.Length * 24;
         }
 

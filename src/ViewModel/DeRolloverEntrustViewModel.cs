@@ -452,9 +452,9 @@ namespace T.Menu.Trade.FutureIns.ViewModel
         }
 
         /// <summary>
-        /// The condition yields "a,b,c" for no stock, for index futures and for any non-commodity
-        /// type, and "a,b" only for commodity futures. The invest type is then reset to 'a' with
-        /// the handler detached, so the reset itself sends no extra query.
+        /// The condition yields "a,b,c" for no stock, for index futures and for commodity futures,
+        /// and "a,b" for any other type. The invest type is then reset to 'a' with the handler
+        /// detached, so the reset itself sends no extra query.
         /// </summary>
         private void setInvestTypeControl()
         {

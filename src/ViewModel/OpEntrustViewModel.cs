@@ -676,10 +676,10 @@ namespace T.Menu.Trade.FutureIns.ViewModel
 
         private void SetPankouInfo()
         {
-            // SelectedStockCache must not be null here, because every caller runs after a contract
-            // is set.
-            SendSubHQEntity.ReportCode = OpEntrustOrderModel.SelectedStockCache.ReportCode;
-            SendSubHQEntity.MarketNo = OpEntrustOrderModel.SelectedStockCache.MarketNo;
+            // The fund and combination can be chosen before a contract, as after a reset, so the
+            // code and market are read from the model, which holds no code and market 0 until then.
+            SendSubHQEntity.ReportCode = OpEntrustOrderModel.ReportCode;
+            SendSubHQEntity.MarketNo = OpEntrustOrderModel.MarketNo;
             SendSubHQEntity.EntrustDirection = OpEntrustOrderModel.EntrustDirection;
             AvailableInParam useparam = null;
 
@@ -767,8 +767,8 @@ namespace T.Menu.Trade.FutureIns.ViewModel
 
             InsQueryEntity query = new InsQueryEntity();
             query.MarketNo = OpEntrustOrderModel.MarketNo;
-            // SelectedStockCache must be set before this runs.
-            query.ReportCode = OpEntrustOrderModel.SelectedStockCache.ReportCode;
+            // ReportCode is empty until a contract is chosen, as after a reset.
+            query.ReportCode = OpEntrustOrderModel.ReportCode;
             query.EntrustDirection = OpEntrustOrderModel.EntrustDirection;
             query.FundId = OpEntrustOrderModel.FundId;
             query.CombiId = OpEntrustOrderModel.CombiId;

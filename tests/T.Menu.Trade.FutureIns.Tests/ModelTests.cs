@@ -46,6 +46,8 @@ namespace T.Menu.Trade.FutureIns.Tests
 
             order.FundIdValue = "11";
             Assert.Equal(11, order.FundId);
+            order.FundIdValue = "1a";
+            Assert.Equal(0, order.FundId);
             order.FundIdCheckedItem = new jc_fundRow { FundId = 12 };
             Assert.Equal(12, order.FundId);
             order.FundIdCheckedItem = null;
@@ -112,6 +114,9 @@ namespace T.Menu.Trade.FutureIns.Tests
             Assert.Null(order.CombiIdCheckedItem);
             Assert.Null(order.InCombiIdCheckedItem);
             Assert.Equal(new[] { 12, 0, 0, 0, 0 }, new[] { order.FundId, order.CombiId, order.AssetId, order.InCombiId, order.InAssetId });
+
+            order.FundIdValue = "1a";
+            Assert.Equal(0, order.FundId);
         }
     }
 
