@@ -936,8 +936,9 @@ namespace T.Menu.Trade.FutureIns.ViewModel
 
             // The exchange limits are first rounded to the price tick's format, so the comparison
             // uses the same precision as the entered price.
-            double uplimitprice = quotation.UplimitedPrice.ToString(EquityFunc.SpotStockTypeQuotationFormat(this.View.nudEntrustPrice.Interval.ToString())).ToDouble();
-            double downlimitprice = quotation.DownlimitedPrice.ToString(EquityFunc.SpotStockTypeQuotationFormat(this.View.nudEntrustPrice.Interval.ToString())).ToDouble();
+            string priceFormat = EquityFunc.SpotStockTypeQuotationFormat(this.View.nudEntrustPrice.Interval.ToString());
+            double uplimitprice = quotation.UplimitedPrice.ToString(priceFormat).ToDouble();
+            double downlimitprice = quotation.DownlimitedPrice.ToString(priceFormat).ToDouble();
             // A zero up or down limit means the limits are not known, so the range check is
             // skipped rather than rejecting every price.
             if (uplimitprice.DoubleEqualZero() || downlimitprice.DoubleEqualZero())
