@@ -84,14 +84,14 @@ namespace T.Menu.Trade.FutureIns.Entity
             // Factors are grouped by "ViolationId|RuleId", the same key used for lookup below, so
             // each factor reaches only its own rule. Several factors may share a key.
             var factorDict = new Dictionary<string, List<ys_sfutures_insriskfactor>>();
-            foreach (var item4 in riskFactorList)
+            foreach (var factor in riskFactorList)
             {
-                string key = item4.ViolationId.ToString() + "|" + item4.RuleId.ToString();
+                string key = factor.ViolationId.ToString() + "|" + factor.RuleId.ToString();
                 if (!factorDict.ContainsKey(key))
                 {
                     factorDict[key] = new List<ys_sfutures_insriskfactor>();
                 }
-                factorDict[key].Add(item4);
+                factorDict[key].Add(factor);
             }
             foreach (var item in riskDetailList)
             {
@@ -133,10 +133,10 @@ namespace T.Menu.Trade.FutureIns.Entity
                 // ContainsKey check already covers a missing group.
                 if (riskRuleInfo.RiskRuleType == 'E' && riskFactorList.Count > 0)
                 {
-                    string key2 = item.ViolationId.ToString() + "|" + item.RuleId.ToString();
-                    if (factorDict.ContainsKey(key2))
+                    string key = item.ViolationId.ToString() + "|" + item.RuleId.ToString();
+                    if (factorDict.ContainsKey(key))
                     {
-                        this.addFactorInfo(factorDict[key2], riskRuleInfo);
+                        this.addFactorInfo(factorDict[key], riskRuleInfo);
                     }
                 }
                 this.RiskInfoList.Add(riskRuleInfo);
@@ -148,26 +148,26 @@ namespace T.Menu.Trade.FutureIns.Entity
         /// </summary>
         private void addFactorInfo(List<ys_sfutures_insriskfactor> riskFactorList, RuleInfoModel rule)
         {
-            foreach (var item2 in riskFactorList)
+            foreach (var factor in riskFactorList)
             {
                 FactorInfoModel factorInfo = new FactorInfoModel();
-                factorInfo.ViolationId = item2.ViolationId;
-                factorInfo.RuleId = item2.RuleId;
-                factorInfo.FactorId = item2.FactorId;
-                factorInfo.ParentFactorId = item2.ParentFactorId;
-                factorInfo.FactorMode = item2.FactorMode;
+                factorInfo.ViolationId = factor.ViolationId;
+                factorInfo.RuleId = factor.RuleId;
+                factorInfo.FactorId = factor.FactorId;
+                factorInfo.ParentFactorId = factor.ParentFactorId;
+                factorInfo.FactorMode = factor.FactorMode;
                 // Modes 2 and 5 fill the first name, multiple and value set. Modes 3 and 8 fill
                 // the second set instead.
                 if (factorInfo.FactorMode == 2 || factorInfo.FactorMode == 5)
                 {
-                    factorInfo.FactorName = item2.FactorName;
-                    factorInfo.FactorMultiple = item2.FactorMultiple;
-                    factorInfo.FactorValue = item2.FactorValue;
+                    factorInfo.FactorName = factor.FactorName;
+                    factorInfo.FactorMultiple = factor.FactorMultiple;
+                    factorInfo.FactorValue = factor.FactorValue;
                 }
                 if (factorInfo.FactorMode == 3 || factorInfo.FactorMode == 8)
                 {
-                    factorInfo.FactorName2 = item2.FactorName;
-                    factorInfo.FactorValue2 = item2.FactorValue;
+                    factorInfo.FactorName2 = factor.FactorName;
+                    factorInfo.FactorValue2 = factor.FactorValue;
                     // Residuals are computed only for top-level factors, where ParentFactorId is
                     // 0.
                     if (factorInfo.ParentFactorId == 0)

@@ -318,10 +318,10 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             // With an unlimited instruction price type, or on password-free entry, every type is
             // allowed except L, O, Y and Z, and those are excluded only for contracts
             // CheckIsForward accepts. Otherwise L, O, Y, Z, 1, j and k are always excluded.
-            if (CommonFunc.CheckInsPriceTypeIsUnLimited(DeEntrustOrderModel.InsPriceType) || setIsFreeEntrust())
+            if (CommonFunc.CheckInsPriceTypeIsUnLimited(DeEntrustOrderModel.InsPriceType) || checkIsFreeEntrust())
             {
-                List<Iys_futureentrustdetailqueryCache> ysfutureentrustdetailqueryCacheTable1 = ysfutureentrustdetailqueryCacheTable.Get1((int)DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.EntrustDirection);
-                foreach (Iys_futureentrustdetailqueryCache iys_futureentrustdetailqueryCache in ysfutureentrustdetailqueryCacheTable1)
+                List<Iys_futureentrustdetailqueryCache> ysfutureentrustdetailqueryCacheList = ysfutureentrustdetailqueryCacheTable.Get1((int)DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.EntrustDirection);
+                foreach (Iys_futureentrustdetailqueryCache iys_futureentrustdetailqueryCache in ysfutureentrustdetailqueryCacheList)
                 {
                     if (CheckIsForward(DeEntrustOrderModel.SelectedStockCache))
                     {
@@ -338,8 +338,8 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             }
             else
             {
-                List<Iys_futureentrustdetailqueryCache> ysfutureentrustdetailqueryCacheTable1 = ysfutureentrustdetailqueryCacheTable.Get1((int)DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.EntrustDirection);
-                foreach (Iys_futureentrustdetailqueryCache iys_futureentrustdetailqueryCache in ysfutureentrustdetailqueryCacheTable1)
+                List<Iys_futureentrustdetailqueryCache> ysfutureentrustdetailqueryCacheList = ysfutureentrustdetailqueryCacheTable.Get1((int)DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.EntrustDirection);
+                foreach (Iys_futureentrustdetailqueryCache iys_futureentrustdetailqueryCache in ysfutureentrustdetailqueryCacheList)
                 {
 
                     if (iys_futureentrustdetailqueryCache.PriceType == 'L'
@@ -394,7 +394,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
                     int currentMonth = DateTime.ParseExact(GContext.Get<IAppSession>().BizDate.ZjBizDate.ToString(), "yyyyMMdd", CultureInfo.CurrentCulture).Month;
                     int reportYear = Convert.ToInt32(ysfutresinfoCache.Month.ToString().Substring(0, 4));
                     int reportMonth = Convert.ToInt32(ysfutresinfoCache.Month.ToString().Substring(4, 2));
-                    if (SetMonth(currentMonth, currentYear, reportMonth, reportYear))
+                    if (CheckMonthIsForward(currentMonth, currentYear, reportMonth, reportYear))
                     {
                         isForward = true;
                     }
@@ -410,7 +410,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
         /// while month 2 gives true. Two or more years ahead is always true, and earlier years are
         /// always false.
         /// </summary>
-        private bool SetMonth(int currMonth, int currYear, int reportMonth, int reportYear)
+        private bool CheckMonthIsForward(int currMonth, int currYear, int reportMonth, int reportYear)
         {
             bool result = false;
             if (reportYear == currYear)
@@ -436,7 +436,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             // In the unlimited or password-free case, the price types L, O, Y, Z, 1, j and k carry
             // no price of their own. The price is set to 0 and the box is locked; every other case
             // leaves the price editable.
-            if (CommonFunc.CheckInsPriceTypeIsUnLimited(DeEntrustOrderModel.InsPriceType) || setIsFreeEntrust())
+            if (CommonFunc.CheckInsPriceTypeIsUnLimited(DeEntrustOrderModel.InsPriceType) || checkIsFreeEntrust())
             {
                 if (DeEntrustOrderModel.PriceType == "L"
                 || DeEntrustOrderModel.PriceType == "O"
@@ -942,7 +942,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
         /// 免密委托验证
         /// </summary>
         /// <returns></returns>
-        private bool setIsFreeEntrust()
+        private bool checkIsFreeEntrust()
         {
             // Returns false only when every key field of the current order matches the instruction
             // loaded through SetValue. After Reset or sendInsQueryEntity, tempInsModel is a fresh
@@ -984,13 +984,13 @@ namespace T.Menu.Trade.FutureIns.ViewModel
                     }
 
                     IsStartValidation = true;
-                    // Refreshes the operator's password-free flag before setIsFreeEntrust and the
+                    // Refreshes the operator's password-free flag before checkIsFreeEntrust and the
                     // jc_operator check read it.
                     GContext.Get<IDataService>().TraderInfo.UpdateFreeEntrustFlag();
                     // The three password-free checks run in this order: combination visible, then
                     // the company switch, then the operator's own FreeEntrustFlag. The first one
                     // that fails shows its tip and stops the command.
-                    if (setIsFreeEntrust())//免密委托
+                    if (checkIsFreeEntrust())//免密委托
                     {
                         if (FundCombiVisible == Visibility.Collapsed)
                         {
@@ -1086,7 +1086,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
 
         public void SetValue(FutureInsModel insModel, bool isDoubleClick)
         {
-            // The instruction kept here is what setIsFreeEntrust compares against. While the
+            // The instruction kept here is what checkIsFreeEntrust compares against. While the
             // model's contract, market, fund, combination, direction and invest type all equal
             // this instruction, the order counts as instruction-based rather than password-free.
             tempInsModel = insModel;

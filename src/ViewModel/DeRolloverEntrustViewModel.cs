@@ -280,7 +280,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             tempInsModel = insModel;
 
             // A double click locks the identifying fields. Changing any of them would make
-            // setIsFreeEntrust reject the order.
+            // checkIsFreeEntrust reject the order.
             if (isDoubleClick)
             {
                 View.cboFund.IsEnabled = false;
@@ -689,7 +689,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
         /// This returns true when the form no longer matches the loaded instruction. After Reset,
         /// tempInsModel is a blank model, so any filled form counts as free.
         /// </summary>
-        private bool setIsFreeEntrust()
+        private bool checkIsFreeEntrust()
         {
             return !(tempInsModel != null && tempInsModel.OutReportCode == RolloverOrderMode.ReportCode && tempInsModel.InReportCode == RolloverOrderMode.InReportCode && tempInsModel.MarketNo == RolloverOrderMode.MarketNo && tempInsModel.FundId == RolloverOrderMode.FundId && tempInsModel.CombiId == RolloverOrderMode.CombiId && tempInsModel.EntrustDirection == RolloverOrderMode.EntrustDirection) || tempInsModel.InvestType != RolloverOrderMode.InvestType;
         }
@@ -837,7 +837,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
                         // direction differs from the instruction loaded by SetValue, or when the
                         // invest type differs. In that case no order is sent and only the tip is
                         // shown.
-                        bool isFreeEntrust = setIsFreeEntrust();
+                        bool isFreeEntrust = checkIsFreeEntrust();
                         if (isFreeEntrust)
                         {
                             TMessageBox.ShowTips(LanguageDePub.M5740063);

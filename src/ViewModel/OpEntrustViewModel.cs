@@ -32,11 +32,11 @@ namespace T.Menu.Trade.FutureIns.ViewModel
         IHandle<SubscribeItem>
     {
         private bool disable_EntrustButton = false;
-        private bool OpConfig_300020_30002003 = false;
+        private bool OpConfig_300020_33350003 = false;
 
         private FutureInsModel tempInsModel;
         public SendSubHQEntity SendSubHQEntity;
-        private bool isDouble = false;
+        private bool isDoubleClick = false;
 
         public OpEntrustViewModel()
         {
@@ -63,7 +63,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
 
         public void Init(FutureInsModel entrustParam, bool isDoubleClick)
         {
-            this.isDouble = isDoubleClick;
+            this.isDoubleClick = isDoubleClick;
             this.SetControlInfo(isDoubleClick);
 
             //找个变量，把要下单的指令勾兑的值记着
@@ -115,8 +115,8 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             // The config key holds two parts separated by '|'. Part 0 and part 1 are passed
             // separately, and only the value "1" turns on prefilling the instruction's unfilled
             // amount and balance.
-            OpConfig_300020_30002003 = (GContext.Get<IUserConfig>().GetOpConfig(CommonFunc.GetColEx("300020|33350003", 0), CommonFunc.GetColEx("300020|33350003", 1), -1).Equals("1"));
-            if (OpConfig_300020_30002003)
+            OpConfig_300020_33350003 = (GContext.Get<IUserConfig>().GetOpConfig(CommonFunc.GetColEx("300020|33350003", 0), CommonFunc.GetColEx("300020|33350003", 1), -1).Equals("1"));
+            if (OpConfig_300020_33350003)
             {
                 this.OpEntrustOrderModel.EntrustBalance = this.tempInsModel.UnEntrustBalance;
                 this.OpEntrustOrderModel.EntrustAmount = this.tempInsModel.UnEntrustAmount;
@@ -404,13 +404,13 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             // The lookup runs for stock types 1, 55, 58 and 60. Other types pass without it.
             if (!(this.OpEntrustOrderModel.StockType != 1 && this.OpEntrustOrderModel.StockType != 55 && this.OpEntrustOrderModel.StockType != 58) || this.OpEntrustOrderModel.StockType == 60)
             {
-                int p = GContext.Get<AMF.Cache.Basic.IClientCacheReader>().jc_stock.GetPK(this.OpEntrustOrderModel.ReportCode, this.OpEntrustOrderModel.MarketNo).InterCode;
-                var optCol = GContext.Get<AMF.Cache.EquityCache.IClientCacheReader>().qy_optioninfo.Get1(p);
+                int interCode = GContext.Get<AMF.Cache.Basic.IClientCacheReader>().jc_stock.GetPK(this.OpEntrustOrderModel.ReportCode, this.OpEntrustOrderModel.MarketNo).InterCode;
+                var optCol = GContext.Get<AMF.Cache.EquityCache.IClientCacheReader>().qy_optioninfo.Get1(interCode);
                 if (optCol == null || optCol.Count == 0)
                 {
                     // When the first lookup finds nothing, a second attempt is made with the extra
                     // flag before the code is rejected.
-                    optCol = GContext.Get<AMF.Cache.EquityCache.IClientCacheReader>().qy_optioninfo.Get1(p, true);
+                    optCol = GContext.Get<AMF.Cache.EquityCache.IClientCacheReader>().qy_optioninfo.Get1(interCode, true);
                 }
                 if (optCol == null || optCol.Count == 0)
                 {
@@ -614,7 +614,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
                 IQuotationCache qcurrent = AMF.GlobalContext.GContext.Get<IQuotationService>().GetSnapShot(OpEntrustOrderModel.ReportCode, OpEntrustOrderModel.MarketNo,
                      true, ProxyQuotationType.Instrustment, true);
 
-                IQuotationCache endUncah = AMF.GlobalContext.GContext.Get<IQuotationService>().GetSnapShot(UnderReportCode, UnderMarketNo,
+                IQuotationCache underlyingQuotation = AMF.GlobalContext.GContext.Get<IQuotationService>().GetSnapShot(UnderReportCode, UnderMarketNo,
                      true, ProxyQuotationType.Instrustment, true);
 
                 param.ReportCode = OpEntrustOrderModel.ReportCode;
@@ -625,8 +625,8 @@ namespace T.Menu.Trade.FutureIns.ViewModel
                 param.StockholderId = OpEntrustOrderModel.StockholderId;
                 // For margin, the seat passed is TradeSeat. The other branch passes BindSeat.
                 param.BindSeat = OpEntrustOrderModel.TradeSeat;
-                param.EndLastPrice = endUncah.LastPrice;
-                param.UnderlyingSettlePrice = endUncah.PreSettlePrice;
+                param.EndLastPrice = underlyingQuotation.LastPrice;
+                param.UnderlyingSettlePrice = underlyingQuotation.PreSettlePrice;
 
             }
             else
@@ -746,14 +746,14 @@ namespace T.Menu.Trade.FutureIns.ViewModel
 
         #region 私有
 
-        private void SetControlInfo(bool isEnable)
+        private void SetControlInfo(bool isDoubleClick)
         {
             // A double-click entry locks contract, fund, combination and direction to the
             // instruction's values.
-            this.View.cboStock.IsEnabled = !isEnable;
-            this.View.cboFund.IsEnabled = !isEnable;
-            this.View.cboCombi.IsEnabled = !isEnable;
-            this.View.cboEntrustDirection.IsEnabled = !isEnable;
+            this.View.cboStock.IsEnabled = !isDoubleClick;
+            this.View.cboFund.IsEnabled = !isDoubleClick;
+            this.View.cboCombi.IsEnabled = !isDoubleClick;
+            this.View.cboEntrustDirection.IsEnabled = !isDoubleClick;
         }
 
         /// <summary>
