@@ -83,8 +83,6 @@ namespace T.Menu.Trade.FutureIns.Service
                         bool successFlag = false;
                         DerivativeParamOut paramOut = null;
                         DeEntrustOrderModel orderModel = orderModels[0];
-                        string direction = orderModel.EntrustDirection.ToString();
-                        string type = orderModel.StockType.ToString();
 
                         // The whole list goes in one batch call. An empty list never reaches here,
                         // because the Count check above skips all work, including button reset.

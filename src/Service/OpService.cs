@@ -69,8 +69,6 @@ namespace T.Menu.Trade.FutureIns.Service
                         bool successFlag = false;
                         SpotParamOut paramOut = null;
                         OpEntrustOrderModel orderModel = orderModels[0];
-                        string direction = orderModel.EntrustDirection.ToString();
-                        string type = orderModel.StockType.ToString();
 
                         // Only markets and directions recognised as single-stock option business
                         // are submitted. Anything else leaves paramOut null and is handled just

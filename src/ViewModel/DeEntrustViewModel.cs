@@ -123,7 +123,6 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             get { return GetValue(() => ControlName); }
             set { SetValue(() => ControlName, value); }
         }
-        private string entrustAmountParamIn;
         private Iys_futureentrustdetailqueryCacheTable ysfutureentrustdetailqueryCacheTable;//业务代理委托信息（交易所委托明细查询）iys_futureentrustdetailquery
         private Iys_futuresinfoCacheTable ysfutresinfocacheTable;//期货信息 ys_futuresinfo
         /// <summary>
@@ -132,7 +131,6 @@ namespace T.Menu.Trade.FutureIns.ViewModel
         public SendSubHQEntity SendSubHQEntity;
         private FutureInsModel tempInsModel = new FutureInsModel();
         #region 继承抽象函数
-        private StockNumberMode format;
         private bool disable_EntrustButton;
 
 
@@ -183,7 +181,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             string decimalCount = "0.000";
 
             // The quote display format is derived from the contract's price step.
-            double futuresInterval = CommonFunc.GetFuturesInterval((int)DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.ReportCode);
+            double futuresInterval = CommonFunc.GetFuturesInterval(DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.ReportCode);
             decimalCount = EquityFunc.SpotStockTypeQuotationFormat(futuresInterval);
 
             SendSubHQEntity.QuotationFormat = decimalCount;
@@ -216,7 +214,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             {
                 View.cboClosedEntrustDirection.Visibility = Visibility.Collapsed;
             }
-            DeEntrustOrderModel.ClosedEntrustDirectionValue = '0'.ToString();
+            DeEntrustOrderModel.ClosedEntrustDirectionValue = "0";
         }
 
         /// <summary>
@@ -320,7 +318,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             // CheckIsForward accepts. Otherwise L, O, Y, Z, 1, j and k are always excluded.
             if (CommonFunc.CheckInsPriceTypeIsUnLimited(DeEntrustOrderModel.InsPriceType) || checkIsFreeEntrust())
             {
-                List<Iys_futureentrustdetailqueryCache> ysfutureentrustdetailqueryCacheList = ysfutureentrustdetailqueryCacheTable.Get1((int)DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.EntrustDirection);
+                List<Iys_futureentrustdetailqueryCache> ysfutureentrustdetailqueryCacheList = ysfutureentrustdetailqueryCacheTable.Get1(DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.EntrustDirection);
                 foreach (Iys_futureentrustdetailqueryCache iys_futureentrustdetailqueryCache in ysfutureentrustdetailqueryCacheList)
                 {
                     if (CheckIsForward(DeEntrustOrderModel.SelectedStockCache))
@@ -338,7 +336,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             }
             else
             {
-                List<Iys_futureentrustdetailqueryCache> ysfutureentrustdetailqueryCacheList = ysfutureentrustdetailqueryCacheTable.Get1((int)DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.EntrustDirection);
+                List<Iys_futureentrustdetailqueryCache> ysfutureentrustdetailqueryCacheList = ysfutureentrustdetailqueryCacheTable.Get1(DeEntrustOrderModel.MarketNo, DeEntrustOrderModel.EntrustDirection);
                 foreach (Iys_futureentrustdetailqueryCache iys_futureentrustdetailqueryCache in ysfutureentrustdetailqueryCacheList)
                 {
 
@@ -467,7 +465,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             // Instruction price type '6' always keeps the price box disabled and out of the tab
             // order, whatever isNeedEnable says.
             View.nudEntrustPrice.IsEnabled = isNeedEnable && DeEntrustOrderModel.InsPriceType != '6';
-            View.nudEntrustPrice.IsTabStop = isNeedEnable && DeEntrustOrderModel.InsPriceType != '6'; ;
+            View.nudEntrustPrice.IsTabStop = isNeedEnable && DeEntrustOrderModel.InsPriceType != '6';
         }
 
         private bool UpdatePriceInterval()
@@ -481,7 +479,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
                     View.nudEntrustPrice.Interval = 1;
                     return false;
                 }
-                decimal interval = (decimal)CommonFunc.GetFuturesInterval((int)DeEntrustOrderModel.SelectedStockCache.MarketNo, DeEntrustOrderModel.SelectedStockCache.ReportCode);
+                decimal interval = (decimal)CommonFunc.GetFuturesInterval(DeEntrustOrderModel.SelectedStockCache.MarketNo, DeEntrustOrderModel.SelectedStockCache.ReportCode);
                 View.nudEntrustPrice.Interval = interval;
                 return true;
             }
@@ -503,7 +501,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             }
             else
             {
-                View.nudEntrustPrice.Interval = (decimal)0.001;
+                View.nudEntrustPrice.Interval = 0.001m;
             }
 
             int dNum = 0;
@@ -862,7 +860,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
         private bool priceValidate()
         {
             double entrustPrice = DeEntrustOrderModel.EntrustPrice;
-            IQuotationCache cache = GContext.Get<IQuotationService>().GetSnapShot(DeEntrustOrderModel.ReportCode, (int)DeEntrustOrderModel.MarketNo
+            IQuotationCache cache = GContext.Get<IQuotationService>().GetSnapShot(DeEntrustOrderModel.ReportCode, DeEntrustOrderModel.MarketNo
                                                                                     , true, ProxyQuotationType.Fund, true);
 
             //行情为无效行情时，表示行情价格未取到
@@ -1132,7 +1130,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             PropertyChanged += DeEntrustViewModel_PropertyChanged;
 
             // 处理价格类型问题
-            IQuotationCache snapshotCache = GContext.Get<IQuotationService>().GetSnapShot(DeEntrustOrderModel.ReportCode, (int)DeEntrustOrderModel.MarketNo, true, ProxyQuotationType.Fund, true);
+            IQuotationCache snapshotCache = GContext.Get<IQuotationService>().GetSnapShot(DeEntrustOrderModel.ReportCode, DeEntrustOrderModel.MarketNo, true, ProxyQuotationType.Fund, true);
             // For instruction price type '6', the instruction's own price is used as is, and
             // setEntrustPrice(bool) keeps the price box locked. Otherwise the best quote price for
             // the direction is used, with the instruction price passed as a fallback.
@@ -1186,14 +1184,12 @@ namespace T.Menu.Trade.FutureIns.ViewModel
                 {
                     double currentCost = ftrunitstockCaches.Sum(x => x.CurrentCost);
                     double currentAmount = ftrunitstockCaches.Sum(x => x.CurrentAmount);
-                    double amount = 0;
-                    amount = currentCost;
                     // Takes rows for the same combination, invest type, market, contract and
                     // position type, and sums their cost and amount. Lot count times the contract
                     // multiple gives the quantity passed to GetcostPrice. For example, 3 lots with
                     // multiple 10 pass 30.
                     Iys_futuresinfoCache Ys_Futuresinfo = FutureCommonService.GetService().GetFutureInfo(DeEntrustOrderModel.ReportCode, DeEntrustOrderModel.MarketNo);
-                    OriginalRealCostPriceText = PositionCalculate.GetcostPrice(currentAmount * Ys_Futuresinfo.Multiple, amount).ToString();
+                    OriginalRealCostPriceText = PositionCalculate.GetcostPrice(currentAmount * Ys_Futuresinfo.Multiple, currentCost).ToString();
                     CurrentAmountText = NumberHelper.DisplayMoney(currentAmount, 0);
                 }
                 else
@@ -1226,7 +1222,7 @@ namespace T.Menu.Trade.FutureIns.ViewModel
             DeEntrustOrderModel.PropertyChanged -= DeEntrustOrderModel_PropertyChanged;
             DeEntrustOrderModel = new DeEntrustOrderModel();
             DeEntrustOrderModel.PropertyChanged += DeEntrustOrderModel_PropertyChanged;
-            DeEntrustOrderModel.ClosedEntrustDirectionValue = '0'.ToString();
+            DeEntrustOrderModel.ClosedEntrustDirectionValue = "0";
             tempInsModel = new FutureInsModel();
             View.cboFund.IsEnabled = true;
             View.cboCombi.IsEnabled = true;

@@ -41,7 +41,6 @@ namespace T.Menu.Trade.FutureIns.ViewModel
         Iys_futureentrustdetailqueryCacheTable ysfutureentrustdetailqueryCacheTable;
         Iys_futuresinfoCacheTable ysfutresinfocacheTable;
         private FutureInsModel tempInsModel = new FutureInsModel();
-        private StockNumberMode format = StockNumberMode.No;
         private bool disable_EntrustButton = false;
         private IQuotationCache quotation = null;
         private IQuotationCache rollQuotation = null;

@@ -193,11 +193,6 @@ namespace O.Menu.MenuCommon
 
 namespace O.EquityCommon
 {
-    public enum StockNumberMode
-    {
-        No
-    }
-
     public class SpotEntrustEntity
     {
         public double PriceInterval { get; set; }
