@@ -36,7 +36,6 @@ namespace T.Menu.Trade.FutureIns.ViewModel
 
         private FutureInsModel tempInsModel;
         public SendSubHQEntity SendSubHQEntity;
-        private bool isDoubleClick = false;
 
         public OpEntrustViewModel()
         {
@@ -63,7 +62,6 @@ namespace T.Menu.Trade.FutureIns.ViewModel
 
         public void Init(FutureInsModel entrustParam, bool isDoubleClick)
         {
-            this.isDoubleClick = isDoubleClick;
             this.SetControlInfo(isDoubleClick);
 
             //找个变量，把要下单的指令勾兑的值记着
